@@ -13,6 +13,7 @@ public static class Scenes
     public static GameObject[] carrots;
     public static GameObject cup, spring, dead, finish, slopeDownBegin, slopeDown, slopeFlat, slopeUpBegin, slopeEnd, bridge;
     public static GameObject[] checkPoints;
+    public static GameObject background;
     public static GameSetting setting;
 
     /// <summary>
@@ -161,9 +162,9 @@ public static class Scenes
         camera.transform.position = new Vector3(0f, 0f, -10f);
         camera.gameObject.AddComponent<Camerafollow>().target = player.transform;
 
-        ScrollBG background = Add<ScrollBG>("Background");
-        background.gameObject.AddComponent<Renderer>().sharedMaterial = ui.backgroundMat;
-        background.gameObject.AddComponent<ScaleBackGround>();
+        background = Add<ScrollBG>("Background").gameObject;
+        background.AddComponent<Renderer>().sharedMaterial = ui.backgroundMat;
+        background.AddComponent<ScaleBackGround>();
 
         // The map prefab's content, along the road from the start (x 0) to the end (x 100), as
         // DataMap.json gives them.

@@ -231,17 +231,17 @@ public class GameManager : MonoBehaviour {
         useCheckPoint = true;
 
         // With 3 checkpoints and currentPoint already 3, nothing moves and no item is spent.
-        if (PlayerPrefs.GetInt("itemCheckPoint") > 0 && PlayerController.currentPoint < int.Parse(UIManager._uiManager._dataMap["Esp0"][0]["checkPoint"].ToString()))
+        if (PlayerPrefs.GetInt("itemCheckPoint") > 0 && PlayerController.currentPoint < int.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["checkPoint"].ToString()))
         {
             PlayerController.currentPoint++;
 
-            for (int a = 1; a <= int.Parse(UIManager._uiManager._dataMap["Esp0"][0]["checkPoint"].ToString()); a++)
+            for (int a = 1; a <= int.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["checkPoint"].ToString()); a++)
             {
                 if (PlayerController.currentPoint == a)
                 {
                     GameObject.FindGameObjectWithTag("Player").transform.position =
-                    new Vector3(float.Parse(UIManager._uiManager._dataMap["Esp0"][0]["checkPointReallPos"][a-1]["pos"].ToString().Substring(0, UIManager._uiManager._dataMap["Esp0"][0]["checkPointReallPos"][a-1]["pos"].ToString().IndexOf(" "))),
-                    float.Parse(UIManager._uiManager._dataMap["Esp0"][0]["checkPointReallPos"][a-1]["pos"].ToString().Substring(UIManager._uiManager._dataMap["Esp0"][0]["checkPointReallPos"][a-1]["pos"].ToString().IndexOf(" "))), 0);
+                    new Vector3(float.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["checkPointReallPos"][a-1]["pos"].ToString().Substring(0, UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["checkPointReallPos"][a-1]["pos"].ToString().IndexOf(" "))),
+                    float.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["checkPointReallPos"][a-1]["pos"].ToString().Substring(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["checkPointReallPos"][a-1]["pos"].ToString().IndexOf(" "))), 0);
 
                     GameObject.FindGameObjectWithTag("Player").transform.eulerAngles = Vector3.zero;
                 }

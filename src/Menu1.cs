@@ -100,6 +100,17 @@ public class Menu1 : MonoBehaviour
         {
             mapNumber[j].text = (j + 1).ToString();
         }
+        // Opened from gameplay: the shop shows over the selected level's map selector, where back
+        // from the shop returns.
+        if (GameManager.loadShopFromGamePlay)
+        {
+            GameManager.loadShopFromGamePlay = false;
+            backGround.transform.position = new Vector3(0f, -5.7f, 90f);
+            menu1.SetActive(false);
+            totalCarrotHave.SetActive(true);
+            LevelSelect(selectedLevel);
+            Shop(1);
+        }
     }
 
     /// <summary>

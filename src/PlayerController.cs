@@ -291,12 +291,13 @@ public class PlayerController : MonoBehaviour
         {
             AudioManager.audioManager.audioMan1.PlayOneShot(AudioManager.audioManager.audioEff[2]);
             // While a checkpoint respawn is in use, checkpoints are not counted. Disabling the
-            // collider stops one checkpoint from counting twice.
+            // collider stops one checkpoint from counting twice. The notice shows until its
+            // animation ends (NoticeFinish).
             if (GameManager._gameManager.useCheckPoint == false)
             {
                 currentPoint++;
                 col.gameObject.GetComponent<Collider2D>().enabled = false;
-               
+                checkPointNotice.SetActive(true);
             }
         }
         else if(col.gameObject.tag == "finish")
