@@ -15,6 +15,7 @@ Host.Step(1.1f);
 menu.LevelSelect(0);
 Console.WriteLine("Level 1 maps: " + Locks(menu.mapLock));
 menu.MapSelect(0);
+// Gameplay loads at the end of this frame, and its scripts start in the next.
 Host.Step();
 Host.Step();
 

@@ -8,13 +8,8 @@ public class GameplayTests : World
     [Fact]
     public void G1_MapStartLoadsTheLevelAndHoldsTimeUntilReady()
     {
-        PlayerPrefs.SetInt("level1", 1);
-        PlayerPrefs.SetInt("map11", 1);
         PlayerPrefs.SetInt("itemFlash", 2);
-        Menu.LevelSelect(1);
-        Menu.MapSelect(1);
-        Host.Step();
-        Host.Step();
+        Play(1, 1, ready: false);
 
         AudioManager audio = AudioManager.audioManager;
         Assert.Same(audio.gameBg[1], audio.audioMan.clip);

@@ -30,8 +30,8 @@ public abstract class World
     protected static GameManager Game => GameManager._gameManager;
     protected static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
-    // Opens the map as a player would and ends the startgame animation.
-    protected static void Play(int level = 0, int map = 0)
+    // Opens the map as a player would and, when ready, ends the startgame animation.
+    protected static void Play(int level = 0, int map = 0, bool ready = true)
     {
         PlayerPrefs.SetInt("level" + level, 1);
         PlayerPrefs.SetInt("map" + level + map, 1);
@@ -39,7 +39,10 @@ public abstract class World
         Menu.MapSelect(map);
         Host.Step();
         Host.Step();
-        Game.gameObject.SendMessage("Ready");
+        if (ready)
+        {
+            Game.gameObject.SendMessage("Ready");
+        }
     }
 
     protected static void Touch(GameObject piece) => Player.SendMessage("OnTriggerEnter2D", piece.GetComponent<Collider2D>());
