@@ -136,6 +136,8 @@ public static class Scenes
 
         PlayerController player = Add<PlayerController>("Player");
         player.gameObject.tag = "Player";
+        // Each map's start, as DataMap.json gives it: x 0 on even maps, x 2 on odd ones.
+        player.transform.position = new Vector3(Menu1.selectedMap % 2 * 2f, 0f);
         player._body = player.gameObject.AddComponent<Rigidbody2D>();
         player._anim = player.gameObject.AddComponent<Animator>();
         player.checkGroundPos = Make("GroundCheck").transform;
@@ -166,7 +168,7 @@ public static class Scenes
         background.AddComponent<Renderer>().sharedMaterial = ui.backgroundMat;
         background.AddComponent<ScaleBackGround>();
 
-        // The map prefab's content, along the road from the start (x 0) to the end (x 100), as
+        // The map prefab's content, along the road from the start to the end (x 100), as
         // DataMap.json gives them.
         GameObject ground = Piece("Untagged", 50f, -1f);
         ground.layer = LayerMask.NameToLayer("Ground");

@@ -114,6 +114,7 @@ public class GameManager : MonoBehaviour {
                 Menu1.selectedLevel++;
                 Menu1.selectedMap = 0;
             }
+            PlayerController.currentPoint = 0;
             PlayerController.start = false;
             PlayerController.isDie = false;
             PlayerController.finish = false;
@@ -139,10 +140,10 @@ public class GameManager : MonoBehaviour {
             if(PlayerController.currentPoint==0)
             {
                 GameObject.FindGameObjectWithTag("Player").transform.position = 
-                    new Vector3(float.Parse(UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().Substring(0, 
-                    UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), 
-                    float.Parse(UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().Substring(
-                    UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), 0);
+                    new Vector3(float.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().Substring(0, 
+                    UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), 
+                    float.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().Substring(
+                    UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), 0);
 
                 // Rotation is reset so the player resumes upright.
                 GameObject.FindGameObjectWithTag("Player").transform.eulerAngles = Vector3.zero;
@@ -175,6 +176,12 @@ public class GameManager : MonoBehaviour {
         Menu1.shopFrom = 1;
         // Set before loading the menu, because statics survive the load.
         loadShopFromGamePlay = true;
+        PlayerController.start = false;
+        PlayerController.isDie = false;
+        PlayerController.finish = false;
+        PlayerController.currentPoint = 0;
+
+        Time.timeScale = 1;
         Application.LoadLevel("Mainmenu");
     }
 
@@ -190,7 +197,7 @@ public class GameManager : MonoBehaviour {
 
             flash.SetActive(true);
 
-            StartCoroutine(TimeUSeItem());
+            StartCoroutine(TimeUSeItem(true));
         }
     }
 
@@ -201,23 +208,22 @@ public class GameManager : MonoBehaviour {
             useMagnet = true;
             PlayerPrefs.SetInt("itemMagnet", PlayerPrefs.GetInt("itemMagnet") - 1);
             UIManager._uiManager.SetItemMagnet(PlayerPrefs.GetInt("itemMagnet"));
-            StartCoroutine(TimeUSeItem());
+            StartCoroutine(TimeUSeItem(false));
         }
     }
 
-    IEnumerator TimeUSeItem()
+    IEnumerator TimeUSeItem(bool isFlash)
     {
         // WaitForSeconds uses scaled time, so pausing also stops the countdown.
         yield return new WaitForSeconds(10);
 
-        // Each finished timer clears one item, flash first. With magnet started at t=0 and flash
-        // at t=5, flash ends at t=10 and magnet ends at t=15.
-        if (useFlash)
+        // Each timer clears the item it was started for, 10 seconds after that item began.
+        if (isFlash)
         {
             useFlash = false;
             flash.SetActive(false);
         }
-        else if (useMagnet)
+        else
         {
             useMagnet = false;
         }

@@ -422,9 +422,8 @@ public class PlayerController : MonoBehaviour
         if (currentPoint == 0)
         {
             // "realPos" holds "x y" split at the first space; the y part keeps the leading space.
-            // Start positions always come from map index 0, whatever map is selected.
-            gameObject.transform.position = new Vector3(float.Parse(UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().Substring(0, UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))),
-                float.Parse(UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().Substring(UIManager._uiManager._dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), 0f);
+            gameObject.transform.position = new Vector3(float.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().Substring(0, UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))),
+                float.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().Substring(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), 0f);
             gameObject.transform.eulerAngles = Vector3.zero;
         }
         else

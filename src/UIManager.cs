@@ -181,11 +181,10 @@ public class UIManager : MonoBehaviour
                 obj = Instantiate(virtualCheckPoint, Vector3.zero, Quaternion.identity);
                 obj.transform.SetParent(roadStatus.transform);
                 obj.transform.localScale = new Vector3(0.5f, 0.3f, 0);
-                // Marker x is the full 2D distance from entry 0's realPos (not the selected map's)
-                // to checkpoint i, scaled to the bar; the *100 and /100 cancel. E.g. real span 50,
-                // bar 5, 20 units away gives 2. The y part keeps its leading space, which
-                // float.Parse accepts.
-                obj.transform.localPosition = new Vector3((Vector3.Distance(new Vector3(float.Parse(_dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().Substring(0, _dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), float.Parse(_dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().Substring(_dataMap["Esp0"][0]["startPointPos"][1]["realPos"].ToString().IndexOf(" "))), 0), new Vector3(float.Parse(_dataMap["Esp0"][Menu1.selectedMap]["checkPointLocalPos"][i]["pos"].ToString().Substring(0, _dataMap["Esp0"][Menu1.selectedMap]["checkPointLocalPos"][i]["pos"].ToString().IndexOf(" "))), float.Parse(_dataMap["Esp0"][Menu1.selectedMap]["checkPointLocalPos"][i]["pos"].ToString().Substring(_dataMap["Esp0"][Menu1.selectedMap]["checkPointLocalPos"][i]["pos"].ToString().IndexOf(" "))), 0)) * 100 / distanceReal * distanceVirtual / 100), -0.07f, 0);
+                // Marker x is the x distance from the selected map's start (startPos) to checkpoint
+                // i, scaled to the bar like the red point; the *100 and /100 cancel. E.g. real span
+                // 50, bar 5, 20 units away gives 2.
+                obj.transform.localPosition = new Vector3((Vector2.Distance(new Vector2(startPos, 0), new Vector2(float.Parse(_dataMap["Esp0"][Menu1.selectedMap]["checkPointLocalPos"][i]["pos"].ToString().Substring(0, _dataMap["Esp0"][Menu1.selectedMap]["checkPointLocalPos"][i]["pos"].ToString().IndexOf(" "))), 0)) * 100 / distanceReal * distanceVirtual / 100), -0.07f, 0);
 
             
         }

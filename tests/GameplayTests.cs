@@ -18,9 +18,9 @@ public class GameplayTests : World
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("2", UI.itemFlash.text);
         Assert.Same(UI.backgroundTexture[1], UI.backgroundMat.mainTexture);
-        // Map 1 has two checkpoints, at 30 and 60 of a road 100 long, on a bar 5 wide.
+        // Map 1 has two checkpoints, at 30 and 60 of a road from 2 to 100, on a bar 5 wide.
         Assert.Equal(2, UI.roadStatus.transform.childCount);
-        Assert.Equal(3f, UI.roadStatus.transform.GetChild(1).localPosition.x, 3);
+        Assert.Equal(58f / 98f * 5f, UI.roadStatus.transform.GetChild(1).localPosition.x, 3);
         PlayerController player = Player.GetComponent<PlayerController>();
         Assert.Same(player.bunnyBody[0], player.body.sprite);
         Assert.Equal("3", UI.life.text);
@@ -172,13 +172,14 @@ public class GameplayTests : World
     [Fact]
     public void G9_DeathCostsALifeAndRespawnsAtTheLastPoint()
     {
-        Play();
+        Play(0, 1);
         Host.Step();
         Player.transform.position = new Vector3(50f, 0f);
         Hit(Scenes.dead);
         Assert.Equal("2", UI.life.text);
         Host.Step(1.1f);
-        Assert.Equal(0f, Player.transform.position.x, 3);
+        // Map 1 starts at x 2.
+        Assert.Equal(2f, Player.transform.position.x, 3);
 
         Touch(Scenes.checkPoints[0]);
         Hit(Scenes.dead);
@@ -227,6 +228,7 @@ public class GameplayTests : World
     {
         Play();
         Host.Step();
+        Touch(Scenes.checkPoints[0]);
         Touch(Scenes.finish);
         Host.Step(1.1f);
         Game.Next();
@@ -238,8 +240,12 @@ public class GameplayTests : World
 
         PlayerPrefs.SetInt("itemRespawn", 1);
         Game.gameObject.SendMessage("Ready");
+        // The previous map's checkpoint does not count on this one: the respawn is at its start.
+        Hit(Scenes.dead);
+        Host.Step(1.1f);
+        Assert.Equal(2f, Player.transform.position.x, 3);
         Touch(Scenes.checkPoints[0]);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 2; i++)
         {
             Hit(Scenes.dead);
             Host.Step(1.1f);
@@ -288,6 +294,10 @@ public class GameplayTests : World
     {
         Play(1, 0);
         Host.Step();
+        // After a win, with a checkpoint passed and time stopped.
+        Touch(Scenes.checkPoints[0]);
+        Touch(Scenes.finish);
+        Host.Step(1.1f);
         Game.Shop();
         Host.Step();
 
@@ -297,8 +307,13 @@ public class GameplayTests : World
         Assert.False(GameManager.loadShopFromGamePlay);
         Menu.BackFromShop();
         Assert.True(Menu.menu3.activeSelf);
-        Assert.False(Menu.mapLock[0].activeSelf);
-        Assert.True(Menu.mapLock[1].activeSelf);
+        Assert.False(Menu.mapLock[1].activeSelf);
+        Assert.True(Menu.mapLock[2].activeSelf);
+        Assert.False(PlayerController.finish);
+        Assert.Equal(0, PlayerController.currentPoint);
+        Menu.BackFromMapSelector();
+        Host.Step(1.1f);
+        Assert.True(Menu.menu1.activeSelf);
     }
 
     [Fact]
@@ -310,17 +325,22 @@ public class GameplayTests : World
         Play(0, 1);
         Host.Step();
 
-        Game.FlashItem();
-        Assert.True(Game.flash.activeSelf);
-        Assert.Equal("0", UI.itemFlash.text);
-        Host.Step(10.1f);
-        Assert.False(Game.flash.activeSelf);
-
         Game.MagnetItem();
         Host.Step(0.3f);
         Assert.Equal(2f, Scenes.carrots[0].transform.position.x, 1);
         Assert.Equal(12f, Scenes.carrots[1].transform.position.x);
         Assert.Equal(0, PlayerPrefs.GetInt("itemMagnet"));
+
+        // A flash 5 seconds into the magnet: each ends 10 seconds after its own start.
+        Host.Step(4.7f);
+        Game.FlashItem();
+        Assert.True(Game.flash.activeSelf);
+        Assert.Equal("0", UI.itemFlash.text);
+        Host.Step(5.1f);
+        Assert.False(Game.useMagnet);
+        Assert.True(Game.flash.activeSelf);
+        Host.Step(5f);
+        Assert.False(Game.flash.activeSelf);
 
         // Map 1's checkpoints stand at 30 and 60.
         Game.CheckPointItem();
@@ -337,7 +357,7 @@ public class GameplayTests : World
     public void TheLastLifeShowsTheLosePanelWithTheRespawnCount()
     {
         PlayerPrefs.SetInt("itemRespawn", 2);
-        Play();
+        Play(0, 1);
         Host.Step();
         for (int i = 0; i < 3; i++)
         {
@@ -349,6 +369,9 @@ public class GameplayTests : World
         Assert.True(UI.finishGame.activeSelf && UI.loseGame.activeSelf && UI.totalRespawn.activeSelf);
         Assert.False(UI.score.activeSelf);
         Assert.Equal("2", UI.itemRespawn.text);
+        // A respawn item goes on from map 1's start, at x 2.
+        Game.Next();
+        Assert.Equal(2f, Player.transform.position.x, 3);
     }
 
     [Fact]
