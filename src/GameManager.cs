@@ -176,13 +176,8 @@ public class GameManager : MonoBehaviour {
         Menu1.shopFrom = 1;
         // Set before loading the menu, because statics survive the load.
         loadShopFromGamePlay = true;
-        PlayerController.start = false;
-        PlayerController.isDie = false;
-        PlayerController.finish = false;
-        PlayerController.currentPoint = 0;
-
-        Time.timeScale = 1;
-        Application.LoadLevel("Mainmenu");
+        // Leaves the run as BackToMenu does: its statics cleared and time running.
+        BackToMenu();
     }
 
     public void FlashItem()
