@@ -23,7 +23,7 @@ public class PlayerController : MonoBehaviour
 
     private bool isGround, isFast, canSlide, checkJump, checkSide, canDie;
 
-    private int jumpType, colletectedCarrot;
+    private int jumpType, collectedCarrot;
 
     /// <summary>
     /// Count of checkpoints reached in this run; 0 means respawn at the start point.
@@ -68,8 +68,8 @@ public class PlayerController : MonoBehaviour
         // level + map.
         life = 3;
         UIManager._uiManager.SetLife(life);
-        colletectedCarrot = 0;
-        UIManager._uiManager.SetAchive(colletectedCarrot);
+        collectedCarrot = 0;
+        UIManager._uiManager.SetAchive(collectedCarrot);
         // Read from the map data; it is the divisor for the carrot bar fill and the target for the
         // all-carrots record.
         totalCarrotOfCurrentMap = int.Parse(UIManager._uiManager._dataMap["Esp0"][Menu1.selectedMap]["carrot"].ToString());
@@ -258,11 +258,11 @@ public class PlayerController : MonoBehaviour
             // would make the step infinite.
             UIManager._uiManager.carrotStatus.fillAmount += 1.0f/(totalCarrotOfCurrentMap);
             col.gameObject.GetComponent<Animator>().enabled = true;
-            colletectedCarrot++;
+            collectedCarrot++;
             // The lifetime carrot total is saved on every pickup, so it persists even if the run
             // is lost.
             PlayerPrefs.SetInt("carrot", PlayerPrefs.GetInt("carrot") + 1);
-            UIManager._uiManager.SetAchive(colletectedCarrot);
+            UIManager._uiManager.SetAchive(collectedCarrot);
         }
         else if (col.gameObject.tag == "cup")
         {
@@ -351,7 +351,7 @@ public class PlayerController : MonoBehaviour
             }
             #endregion
             #region SetcarrotColle
-            if (colletectedCarrot == totalCarrotOfCurrentMap)
+            if (collectedCarrot == totalCarrotOfCurrentMap)
             {
                 PlayerPrefs.SetInt("carrot" + Menu1.selectedLevel.ToString() + Menu1.selectedMap.ToString(), 1);
             }
