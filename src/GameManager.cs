@@ -192,7 +192,7 @@ public class GameManager : MonoBehaviour {
 
             flash.SetActive(true);
 
-            StartCoroutine(TimeUSeItem(true));
+            StartCoroutine(TimeUseItem(true));
         }
     }
 
@@ -203,11 +203,11 @@ public class GameManager : MonoBehaviour {
             useMagnet = true;
             PlayerPrefs.SetInt("itemMagnet", PlayerPrefs.GetInt("itemMagnet") - 1);
             UIManager._uiManager.SetItemMagnet(PlayerPrefs.GetInt("itemMagnet"));
-            StartCoroutine(TimeUSeItem(false));
+            StartCoroutine(TimeUseItem(false));
         }
     }
 
-    IEnumerator TimeUSeItem(bool isFlash)
+    IEnumerator TimeUseItem(bool isFlash)
     {
         // WaitForSeconds uses scaled time, so pausing also stops the countdown.
         yield return new WaitForSeconds(10);
